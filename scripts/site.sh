@@ -27,7 +27,7 @@ start() {
     curl -sf -o /dev/null "http://$ADDRESS/EMR/LockPage.aspx" && break
     sleep 1
   done
-  echo "Serving src/ at http://$ADDRESS/EMR/LockPage.aspx (stop: bash scripts/site.sh stop)"
+  echo "Serving src/: sign in at http://$ADDRESS/Login.aspx (stop: bash scripts/site.sh stop)"
 }
 
 case "${1:-start}" in
