@@ -8,9 +8,10 @@ FASTCGI=127.0.0.1:9000
 RUN=$PWD/.run
 
 stop() {
-  [ -f "$RUN/nginx.pid" ] && kill "$(cat "$RUN/nginx.pid")" 2>/dev/null || true
-  [ -f "$RUN/fastcgi.pid" ] && kill "$(cat "$RUN/fastcgi.pid")" 2>/dev/null || true
-  rm -f "$RUN/nginx.pid" "$RUN/fastcgi.pid"
+  for pid in "$RUN/nginx.pid" "$RUN/fastcgi.pid"; do
+    [ -f "$pid" ] && kill "$(cat "$pid")" 2>/dev/null || true
+    rm -f "$pid"
+  done
 }
 
 start() {
