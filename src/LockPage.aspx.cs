@@ -187,9 +187,8 @@ public class EMR_LockPage : System.Web.UI.Page, System.Web.SessionState.IRequire
 		{
 			objCriteria.Clear();
 			objCriteria.Add("DoCode", "=", Session["DoCode"], "");
-			// ElementAtOrDefault yields null when no doctor matches, and reading DocName below
-			// then throws, which the empty catch swallows, leaving the time fields unset.
-			objDoctorDto = objDoctorBLL.Retrieve(objCriteria).ElementAtOrDefault(0);
+			// When no doctor matches, the empty DoctorDto stays, so the labels below are still set.
+			objDoctorDto = objDoctorBLL.Retrieve(objCriteria).ElementAtOrDefault(0) ?? objDoctorDto;
 
 			if (string.Compare(Request["From"], "CR", false) == 0)
 				spnDoctor.InnerText = Conversions.ToString("User : " + Session["UserName"]);

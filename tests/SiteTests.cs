@@ -19,6 +19,7 @@ namespace Cylaza.Sysatro.CAS.Tests
 			string sPage = objSite.Get("EMR/LockPage.aspx?From=CR");
 			Assert.Matches("class=\"cssTime\">\\d\\d:\\d\\d [AP]M<", sPage);
 			Assert.Contains(">Your Session is Locked</div>", sPage);
+			Assert.Matches("class=\"cssTime\">\\d\\d:\\d\\d [AP]M<[\\s\\S]*>Your Session is Locked<", objSite.Get("EMR/LockPage.aspx"));
 			Assert.Matches("class=\"cssTime\">\\d\\d:\\d\\d [AP]M<[\\s\\S]*>Your Session is Locked due to Inactivity<", objSite.Get("EMR/LockPage.aspx?From=CR&AutoLock=1"));
 		}
 
