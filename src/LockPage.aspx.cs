@@ -136,7 +136,6 @@ public class EMR_LockPage : System.Web.UI.Page, System.Web.SessionState.IRequire
 	{
 		UserProfileDto objUserProfileDto = new UserProfileDto();
 		UserProfileBLL objUserProfileBLL = new UserProfileBLL();
-		UserRightsDto objUserRightsDto = new UserRightsDto();
 
 		try
 		{

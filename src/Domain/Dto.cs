@@ -14,9 +14,4 @@ namespace Cylaza.Sysatro.CAS.Domain
 		public string DoCode { get; set; }
 		public string DocName { get; set; }
 	}
-
-	/// <summary>A user's rights; the lock page only creates it.</summary>
-	public class UserRightsDto
-	{
-	}
 }
