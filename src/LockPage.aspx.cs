@@ -122,7 +122,7 @@ public class EMR_LockPage : System.Web.UI.Page, System.Web.SessionState.IRequire
 	
 	protected void Page_Load(object sender, EventArgs e)
 	{
-		if ((IsPostBack == false))
+		if (!IsPostBack)
 		{
 			// The lock flag is set only on the first GET, so a postback with a wrong password
 			// leaves it at "Y" rather than resetting it.
@@ -145,7 +145,7 @@ public class EMR_LockPage : System.Web.UI.Page, System.Web.SessionState.IRequire
 
 			// Acceptance is judged solely by a non-empty UserCode on the returned profile; any
 			// other result leaves the page locked and shows nothing.
-			if (Operators.CompareString(objUserProfileDto.UserCode, "", false) != 0)
+			if (!string.IsNullOrEmpty(objUserProfileDto.UserCode))
 			{
 				Session["LockSession"] = "N";
 
@@ -190,7 +190,7 @@ public class EMR_LockPage : System.Web.UI.Page, System.Web.SessionState.IRequire
 			objDoctorDto = objDoctorBLL.Retrieve(objCriteria).ElementAtOrDefault(0) ?? objDoctorDto;
 
 			if (string.Compare(Request["From"], "CR", false) == 0)
-				spnDoctor.InnerText = Conversions.ToString("User : " + Session["UserName"]);
+				spnDoctor.InnerText = "User : " + Session["UserName"];
 			else
 				spnDoctor.InnerText = "Dr. " + Strings.StrConv(objDoctorDto.DocName, VbStrConv.ProperCase, 0);
 
@@ -228,7 +228,7 @@ public class EMR_LockPage : System.Web.UI.Page, System.Web.SessionState.IRequire
 		{
 			jsShowMessage = "$('#divMessage').stop(true,true).fadeIn('slow');";
 			jsShowMessage = jsShowMessage + "$('#divMessage').html('" + HttpUtility.JavaScriptStringEncode(sMessage) + "');";
-			if (AutoHide == true)
+			if (AutoHide)
 			{
 				jsShowMessage += "$('#divMessage').stop(true,true).delay(6000).fadeOut('slow');";
 			}
