@@ -19,14 +19,14 @@ public class Login : System.Web.UI.Page
 
 	protected void Page_Load(object sender, EventArgs e)
 	{
-		if (IsPostBack == false && Request["Logout"] == "1")
+		if (!IsPostBack && Request["Logout"] == "1")
 			Session.Abandon();
 	}
 
 	protected void btnLogin_ServerClick(object sender, EventArgs e)
 	{
 		UserProfileDto objUserProfileDto = new UserProfileBLL().ValidateUser(txtUserName.Value.Trim(), txtPassword.Value.Trim());
-		if (objUserProfileDto.UserCode != "")
+		if (!string.IsNullOrEmpty(objUserProfileDto.UserCode))
 		{
 			Session["UserName"] = objUserProfileDto.UserName;
 			Session["DoCode"] = objUserProfileDto.DoCode;
